@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class movenumbcar : MonoBehaviour {
+	public int numb;
+	public GUISkin customSkin;
+	private int wight;
+	private int size;
+	private int carlenght;
+	// Use this for initialization
+	void Awake () {
+	spawn.numbcar = numb;
+	carlenght = GetComponent<spawn>().car.Length-1;
+	}
+	
+	void OnGUI(){
+	if(Screen.width!=wight){
+	size =Screen.height/100 *25;
+	wight=Screen.width;
+	}
+	GUI.skin = customSkin;
+	if(menuoptions.ind==0&&CarColor.ind==0&&!loadskr.loading){
+	if(GUI.Button(new Rect(0,(Screen.height-size)/2,0.5f*size,size),"<")){
+
+numb--;
+}
+	if(GUI.Button(new Rect(Screen.width-0.5f*size,(Screen.height-size)/2,0.5f*size,size),">")){
+
+numb++;
+}
+if(numb<0){
+numb = carlenght;
+}
+if(numb>carlenght){
+numb = 0;
+}
+}
+spawn.numbcar = numb;
+}
+
+}
