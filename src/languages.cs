@@ -96,7 +96,7 @@ public class languages : MonoBehaviour {
                 textstr[36] = "Показ FPS: ";
             }
 
-            StreamWriter quality = new StreamWriter(Application.persistentDataPath + "/option.n4e");    
+            StreamWriter quality = new StreamWriter(Application.persistentDataPath + "/option.solvaro");    
             quality.WriteLine(QualitySettings.GetQualityLevel());
             quality.WriteLine(menuoptions.reflect);
             quality.WriteLine(languages.lang);
