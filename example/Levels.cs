@@ -83,6 +83,8 @@ public static class Levels {
 		cam.tag = "MainCamera";
 		camorbit orbit = cam.AddComponent<camorbit>();
 		orbit.distance = 4;
+		orbit.xSpeed = 2;
+		orbit.ySpeed = 1;
 		Colors(cam, mat1, mat2);
 		GameObject[] cars = new GameObject[consts.KolvoCar];
 		for (int i = 0; i < cars.Length; i++) {
@@ -158,12 +160,15 @@ public static class Levels {
 		s.car = new GameObject[consts.KolvoCar];
 		for (int i = 0; i < s.car.Length; i++) s.car[i] = Host.Prefab(Car("car" + i, mat1, mat2, spark, 600 + 50 * i));
 
+		// control before CamCar, so a view picked in Update is taken up in the same Update
 		cam.AddComponent<Camera>();
-		cam.AddComponent<CamCar>().LowPassFilterFactor = 0.2f;
 		control c = cam.AddComponent<control>();
 		c.LowPassFilterFactor = 0.2f;
 		c.W = Tex("W"); c.A = Tex("A"); c.S = Tex("S"); c.D = Tex("D"); c.SPA = Tex("SPA"); c.SVET = Tex("SVET"); c.CAM = Tex("CAM");
 		c.POVORL = Tex("POVORL"); c.POVORR = Tex("POVORR"); c.POVORA = Tex("POVORA");
+		CamCar follow = cam.AddComponent<CamCar>();
+		follow.LowPassFilterFactor = 0.2f;
+		follow.car = s.car[0].transform;
 
 		bot_spawn bots = Obj("bot_spawn").AddComponent<bot_spawn>();
 		bots.Player = cam;
@@ -213,6 +218,8 @@ public static class Levels {
 		car.AddComponent<AudioSource>();
 		engine e = car.AddComponent<engine>();
 		e.gearRatio = new[] { 3.5f, 0, 3.5f, 2.2f, 1.6f, 1.2f, 0.9f };
+		e.brk = 400;
+		e.spbrk = 300;
 		e.com = Obj("com", car, 0, 0.3f, 0);
 		e.audio1 = Obj("audio1", car);
 		e.audio1.AddComponent<AudioSource>();
@@ -234,8 +241,9 @@ public static class Levels {
 		Obj("camcar5", car, 0, 1.1f, 2.2f);
 		Obj("camcar6", car, 3, 1.5f, 0).transform.localRotation = Quaternion.Euler(10, -90, 0);
 		GameObject ex = Obj("exhaust", car, 0.5f, 0.3f, -2.1f);
-		ex.AddComponent<glushit>().part = Obj("smoke", ex);
-		ex.transform.FindChild("smoke").gameObject.AddComponent<ParticleSystem>();
+		GameObject smoke = Obj("smoke", ex);
+		smoke.AddComponent<ParticleSystem>();
+		ex.AddComponent<glushit>().part = smoke;
 		Body("body1", car, mat1, 0.8f);
 		Body("body2", car, mat2, 1.2f);
 		Material[] marks = { new Material("skidmark0"), new Material("skidmark1"), new Material("skidmark2"), new Material("skidmark3") };

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Unity engine's immediate-mode GUI: GUI, GUILayout, GUIUtility, GUISkin,
- * GUIStyle and Texture2D. Nothing is drawn: each call records an entry in the frame's list, and a
- * button answers true when the frame's click point lies in its rect.
+ * GUIStyle and Texture2D. Nothing is drawn: each call records an entry in the frame's list, and the
+ * first button whose rect holds the frame's click point answers true.
  */
 using System.Collections.Generic;
 
@@ -46,7 +46,10 @@ namespace UnityEngine {
 		public static void DrawTexture(Rect r, Texture2D t) { Add("texture", r, t == null ? "" : t.name); }
 		public static bool Button(Rect r, string text) {
 			Add("button", r, text);
-			return Host.click.HasValue && r.Contains(Host.click.Value);
+			if (!Host.click.HasValue || !r.Contains(Host.click.Value)) return false;
+			// the button uses up the click
+			Host.click = null;
+			return true;
 		}
 	}
 
