@@ -11,8 +11,9 @@ using UnityEngine;
 static class Play {
 	public static string Folder;
 
-	// a new process would start with the engine's and the scripts' statics as declared
-	public static void New(string folder = null) {
+	// a new process starts with the engine's and the scripts' statics as declared; options, when
+	// given, are the seven lines of a saved options file
+	public static void New(string options = null, string folder = null) {
 		foreach (Type t in typeof(Host).Assembly.GetTypes().Concat(typeof(spawn).Assembly.GetTypes())) {
 			if (t.ContainsGenericParameters) continue;
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -24,16 +25,26 @@ static class Play {
 			init.Invoke(null, null);
 		}
 		Folder = folder ?? Path.Combine(Path.GetTempPath(), "towncars-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Folder);
+		if (options != null) File.WriteAllLines(Save("option.solvaro"), options.Split(' '));
 		Game.Start(Folder);
 	}
 
+	public static string Save(string name) { return Path.Combine(Folder, name); }
+
 	public static string Do(params string[] commands) { return string.Concat(commands.Select(Game.Command)); }
 
-	public static GameObject Obj(string name) { return Host.Objects().First(o => o.name == name); }
+	public static GameObject Obj(string name) { return Host.Objects().FirstOrDefault(o => o.name == name); }
+	public static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
 
 	public static GUI.Entry Drawn(string text) { return Host.drawn.FirstOrDefault(e => e.text == text); }
 
-	// boots into the garage, or on into the town by day or night
-	public static void Garage() { New(); Do("frames 2"); }
-	public static void Town(string day = "Day") { Garage(); Do("click " + day, "frames 3"); }
+	// boots into the garage, or on into the town by day or night with the player's car
+	public static void Garage(string options = null) { New(options); Do("frames 2"); }
+	public static GameObject Town(string options = null, string day = "Day") {
+		Garage(options);
+		Do("click " + day, "frames 3");
+		return Car();
+	}
+	public static GameObject Car() { return Get<spawn>("spawn").lastcar; }
 }
