@@ -210,6 +210,15 @@ public static class Levels {
 		Obj("remake").AddComponent<remake>().a = Host.Prefab(post);
 	}
 
+	// a wheel placed by its name: front or rear, left or right
+	static GameObject Wheel(string name, GameObject car) {
+		GameObject g = Obj(name, car, name.EndsWith("R") ? 0.8f : -0.8f, 0.35f, name.Contains("F") ? 1.3f : -1.3f);
+		WheelCollider wc = g.AddComponent<WheelCollider>();
+		wc.radius = 0.35f;
+		wc.suspensionDistance = 0.2f;
+		return g;
+	}
+
 	// a town car: gear ratios reverse, neutral, then five forward gears
 	static GameObject Car(string name, Material mat1, Material mat2, GameObject spark, float mass) {
 		GameObject car = Obj(name);
@@ -248,13 +257,10 @@ public static class Levels {
 		Body("body2", car, mat2, 1.2f);
 		Material[] marks = { new Material("skidmark0"), new Material("skidmark1"), new Material("skidmark2"), new Material("skidmark3") };
 		foreach (string w in new[] { "wheelFL", "wheelFR", "wheelRL", "wheelRR" }) {
-			bool front = w[5] == 'F', right = w[6] == 'R';
-			GameObject g = Obj(w, car, right ? 0.8f : -0.8f, 0.35f, front ? 1.3f : -1.3f);
-			WheelCollider wc = g.AddComponent<WheelCollider>();
-			wc.radius = 0.35f;
-			wc.suspensionDistance = 0.2f;
+			GameObject g = Wheel(w, car);
+			bool front = w.Contains("F"), right = w.EndsWith("R");
 			wheels wh = g.AddComponent<wheels>();
-			wh.wheelcol = wc;
+			wh.wheelcol = g.GetComponent<WheelCollider>();
 			wh.wheeltrans = Obj("mesh", g).transform;
 			wh.wheeltormdisc = Obj("disc", g).transform;
 			wh.povorot = front;
@@ -301,13 +307,10 @@ public static class Levels {
 		rc.body = new[] { Body("body", bot, new Material("botbody"), 0.9f).gameObject };
 		rc.col = new[] { new Color(0.8f, 0.1f, 0.1f), new Color(0.1f, 0.3f, 0.8f), new Color(0.9f, 0.9f, 0.9f), new Color(0.1f, 0.1f, 0.1f) };
 		foreach (string w in new[] { "botwheelFL", "botwheelFR", "botwheelRL", "botwheelRR" }) {
-			bool front = w[8] == 'F', right = w[9] == 'R';
-			GameObject g = Obj(w, bot, right ? 0.8f : -0.8f, 0.35f, front ? 1.3f : -1.3f);
-			WheelCollider wc = g.AddComponent<WheelCollider>();
-			wc.radius = 0.35f;
-			wc.suspensionDistance = 0.2f;
+			GameObject g = Wheel(w, bot);
+			bool front = w.Contains("F"), right = w.EndsWith("R");
 			bot_wheels bw = g.AddComponent<bot_wheels>();
-			bw.wheelcol = wc;
+			bw.wheelcol = g.GetComponent<WheelCollider>();
 			bw.wheeltrans = Obj("mesh", g).transform;
 			bw.povorot = front;
 			bw.privod = !front;

@@ -53,6 +53,15 @@ public class DrivingTests {
 	}
 
 	[Fact]
+	public void Driving_TheOnScreenButtonsDriveAndSteer() {
+		GameObject car = Play.Town();
+		Play.Do("touch 1190 630 50");
+		Assert.True(car.transform.position.z > 0.2f);
+		Play.Do("touch 260 630 1");
+		Assert.Equal(1, control.H);
+	}
+
+	[Fact]
 	public void Driving_SteeringNarrowsWithSpeedAndSpaceHoldsTheRearWheels() {
 		engine e = Play.Town().GetComponent<engine>();
 		Play.Do("key D 2");
