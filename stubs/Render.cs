@@ -9,7 +9,7 @@ using System.Linq;
 using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum ShadowCastingMode { Off, On }
 }
 
 namespace UnityEngine {
