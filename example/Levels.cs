@@ -26,6 +26,7 @@ public static class Levels {
 		r.sharedMaterials = new[] { mat };
 		return r;
 	}
+	// the stand-in's boxes ignore rotation, so the cars' boxes are square
 	static BoxCollider Box(GameObject g, Vector3 center, Vector3 size) {
 		BoxCollider b = g.AddComponent<BoxCollider>();
 		b.center = center;
@@ -223,7 +224,7 @@ public static class Levels {
 	static GameObject Car(string name, Material mat1, Material mat2, GameObject spark, float mass) {
 		GameObject car = Obj(name);
 		car.AddComponent<Rigidbody>().mass = mass;
-		Box(car, new Vector3(0, 0.9f, 0), new Vector3(1.8f, 1, 4.2f));
+		Box(car, new Vector3(0, 0.9f, 0), new Vector3(2, 1, 2));
 		car.AddComponent<AudioSource>();
 		engine e = car.AddComponent<engine>();
 		e.gearRatio = new[] { 3.5f, 0, 3.5f, 2.2f, 1.6f, 1.2f, 0.9f };
@@ -290,7 +291,7 @@ public static class Levels {
 		GameObject bot = Obj("bot");
 		bot.tag = "AI";
 		bot.AddComponent<Rigidbody>().mass = 100;
-		Box(bot, new Vector3(0, 0.9f, 0), new Vector3(1.8f, 1, 4.2f));
+		Box(bot, new Vector3(0, 0.9f, 0), new Vector3(2, 1, 2));
 		bot_AI ai = bot.AddComponent<bot_AI>();
 		ai.heigh = 0.8f;
 		ai.frontSensorSideDist = 1;

@@ -8,7 +8,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Arrival_TheChosenCarStandsAtTheSpawnInItsColoursAndTheCameraFollows() {
-		Play.Garage();
+		Play.Garage(Play.NoTraffic);
 		Play.Do("click >", "click Day", "frames 3");
 		GameObject car = Play.Car();
 		Assert.Equal("car1(Clone)", car.name);
@@ -21,7 +21,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Driving_WShiftsUpThroughTheGearsAndSBrakesAndShiftsDown() {
-		engine e = Play.Town().GetComponent<engine>();
+		engine e = Play.Town(Play.NoTraffic).GetComponent<engine>();
 		Assert.Equal(1, e.gear);
 		Assert.True(e.stop.activeSelf);
 		Play.Do("key W 500");
@@ -36,7 +36,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Driving_SFromAStopReversesWithTheReverseLight() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		engine e = car.GetComponent<engine>();
 		Play.Do("key S 50");
 		Assert.Equal(0, e.gear);
@@ -46,7 +46,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Driving_SAndWHeldTogetherStayInNeutral() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("key W+S 50");
 		Assert.Equal(1, car.GetComponent<engine>().gear);
 		Assert.Equal(Vector3.zero, car.transform.position);
@@ -54,7 +54,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Driving_TheOnScreenButtonsDriveAndSteer() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("touch 1190 630 50");
 		Assert.True(car.transform.position.z > 0.2f);
 		Play.Do("touch 260 630 1");
@@ -63,7 +63,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Driving_SteeringNarrowsWithSpeedAndSpaceHoldsTheRearWheels() {
-		engine e = Play.Town().GetComponent<engine>();
+		engine e = Play.Town(Play.NoTraffic).GetComponent<engine>();
 		Play.Do("key D 2");
 		Assert.Equal(45, e.maxstr);
 		Play.Do("key W 500", "key D+W 1");
@@ -75,7 +75,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Dashboard_NeedlesTurnWithSpeedAndRevs() {
-		engine e = Play.Town().GetComponent<engine>();
+		engine e = Play.Town(Play.NoTraffic).GetComponent<engine>();
 		Assert.Equal(new[] { -45f, -20f }, Host.drawn.Where(d => d.text == "strl").Select(d => d.rotation));
 		Play.Do("key W 400");
 		float[] turned = Host.drawn.Where(d => d.text == "strl").Select(d => d.rotation).ToArray();
@@ -86,7 +86,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void EngineSoundAndExhaust_FollowTheRevsAndThinWithSpeed() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		AudioSource sound = Of<AudioSource>(car, "audio1");
 		Assert.Equal(1.325f, sound.pitch, 3);
 		Assert.Equal(0.3f * 1.325f, sound.volume, 3);
@@ -100,7 +100,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void CarLights_LSwitchesHeadlightsAndTheBlinkersBlinkUntilPressedAgain() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Assert.True(On(car, "light"));
 		Assert.False(On(car, "light2"));
 		Play.Do("key W 10");
@@ -120,7 +120,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Surfaces_EachWheelTakesTheRoadOrTerrainLayerUnderIt() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		wheels wheel = Of<wheels>(car, "wheelFL");
 		Assert.Equal(3, wheel.materialInd);
 		Assert.Equal(0.2f, wheel.wheelcol.wheelDampingRate);
@@ -131,7 +131,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Surfaces_TheTableOfDampingAndGrip() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		wheels wheel = Of<wheels>(car, "wheelRR");
 		float[] damping = { 0.7f, 0.9f, 0.45f, 0.2f }, grip = { 0.6f, 0.7f, 0.8f, 1 };
 		// the terrain's strips are 10 m wide along z, layer 0 from z 40, lawn at x 4 to 16
@@ -150,7 +150,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Skids_TheHandbrakeAtSpeedSmokesSquealsAndLaysMarksThatVanish() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("key W 200", "key Space 20");
 		skid rear = Of<skid>(car, "wheelRL");
 		Assert.True(rear.skidwh);
@@ -164,7 +164,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Skids_HardCorneringSlipsSideways() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("key W 300", "key W+D 15");
 		skid front = Of<skid>(car, "wheelFL");
 		Assert.True(front.currentSidewaysValue >= front.skidAtS);
@@ -174,7 +174,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void ChaseCamera_CStepsThroughSevenViews() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("key W 100");
 		Transform cam = Play.Obj("camera").transform;
 		Assert.True(cam.position.z < car.transform.position.z);
@@ -191,7 +191,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Pause_EscapeStopsTimeWithABannerAndResumes() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Play.Do("key Escape");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(admob.Admob.Instance().bannerShown);
@@ -206,7 +206,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Pause_GarageAsksThenGoesBackThroughAnAdWhenOneIsDue() {
-		Play.Town();
+		Play.Town(Play.NoTraffic);
 		Play.Do("key Escape", "click Garage", "click No");
 		Assert.NotNull(Play.Drawn("Garage"));
 		timeAd.timeAdmob = -1;
@@ -219,7 +219,7 @@ public class DrivingTests {
 
 	[Fact]
 	public void Pause_ExitAsksThenEndsTheGame() {
-		Play.Town();
+		Play.Town(Play.NoTraffic);
 		Play.Do("key Escape", "click Exit");
 		Assert.NotNull(Play.Drawn("Are you sure?"));
 		Play.Do("click Yes");

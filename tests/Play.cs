@@ -10,6 +10,8 @@ using UnityEngine;
 // a player at the example: a fresh launch on a new save folder, commands, and what the screen shows
 static class Play {
 	public static string Folder;
+	// saved options with Car traffic set to No, for the jobs that traffic would get in the way of
+	public const string NoTraffic = "3 2 0 0 1 0 0";
 
 	// a new process starts with the engine's and the scripts' statics as declared; options, when
 	// given, are the seven lines of a saved options file

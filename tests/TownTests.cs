@@ -149,7 +149,7 @@ public class TownTests {
 
 	[Fact]
 	public void Crashes_PlayTheCrashSoundAndAShortLivedSpark() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		for (int i = 0; i < 100 && car.GetComponent<AudioSource>().oneShot == null; i++) Play.Do("key S 5");
 		Assert.Equal("crash", car.GetComponent<AudioSource>().oneShot.name);
 		Assert.NotNull(Play.Obj("spark(Clone)"));
@@ -159,7 +159,7 @@ public class TownTests {
 
 	[Fact]
 	public void StreetLamps_MarkersBecomeLampPostsThatGoDarkWhenKnockedOver() {
-		GameObject car = Play.Town();
+		GameObject car = Play.Town(Play.NoTraffic);
 		Assert.Null(Play.Obj("stolb"));
 		Assert.Equal(2, Host.Objects().Count(o => o.name == "lamppost(Clone)"));
 		LensFlare flare = Play.Get<LensFlare>("lamp");
