@@ -185,6 +185,7 @@ namespace UnityEngine {
 					push += w.motorTorque / w.radius;
 					brake += w.brakeTorque / w.radius;
 				}
+				// a NaN angle (a traffic car aiming at the point it stands on) turns nothing
 				if (w.steerAngle != 0 && !float.IsNaN(w.steerAngle)) { steer += w.steerAngle; steering++; }
 				float z = tr.InverseTransformPoint(w.transform.position).z;
 				zmin = Math.Min(zmin, z);
