@@ -76,7 +76,7 @@ namespace UnityEngine {
 			get {
 				float m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
 				float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m00 = 1 - 2 * (y * y + z * z);
-				float ex = (float)Math.Asin(Mathf.Clamp(-m12, -1, 1)), ey, ez;
+				float ex = (float)Math.Atan2(-m12, Math.Sqrt(m10 * m10 + m11 * m11)), ey, ez;
 				if (Math.Abs(m12) < 0.9999f) {
 					ey = (float)Math.Atan2(m02, m22);
 					ez = (float)Math.Atan2(m10, m11);
