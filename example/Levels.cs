@@ -256,7 +256,7 @@ public static class Levels {
 		ex.AddComponent<glushit>().part = smoke;
 		Body("body1", car, mat1, 0.8f);
 		Body("body2", car, mat2, 1.2f);
-		Material[] marks = { new Material("skidmark0"), new Material("skidmark1"), new Material("skidmark2"), new Material("skidmark3") };
+		Material[] marks = { new Material("skidMaterial0"), new Material("skidMaterial1"), new Material("skidMaterial2"), new Material("skidMaterial3") };
 		foreach (string w in new[] { "wheelFL", "wheelFR", "wheelRL", "wheelRR" }) {
 			GameObject g = Wheel(w, car);
 			bool front = w.Contains("F"), right = w.EndsWith("R");
