@@ -123,13 +123,13 @@ namespace UnityEngine {
 
 		internal static void Step(float dt) {
 			List<BoxCollider> boxes = Host.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<BoxCollider>()).ToList();
-			foreach (Rigidbody rb in Host.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody rb in Host.Objects().SelectMany(g => g.comps.OfType<Rigidbody>()).ToList())
 				if (!rb.destroyed && rb.gameObject.activeInHierarchy) Move(rb, boxes, dt);
 		}
 
 		static void Move(Rigidbody rb, List<BoxCollider> boxes, float dt) {
 			Transform tr = rb.transform;
-			List<GameObject> own = Below(tr);
+			List<GameObject> own = Host.Tree(rb.gameObject).ToList();
 			List<WheelCollider> wheels = own.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<WheelCollider>()).ToList();
 			if (wheels.Count > 0) Drive(rb, wheels, dt);
 			if (rb.velocity == Vector3.zero) return;
@@ -204,12 +204,6 @@ namespace UnityEngine {
 				w.hit.forwardSlip = (w.rpm * 2 * (float)Math.PI * w.radius / 60 - v) / Math.Max(Math.Abs(v), 1);
 				w.hit.sidewaysSlip = v * v * tan / wheelbase / (9.81f * w.sidewaysFriction.stiffness);
 			}
-		}
-
-		static List<GameObject> Below(Transform t) {
-			List<GameObject> list = new List<GameObject> { t.gameObject };
-			foreach (Transform c in t.children) list.AddRange(Below(c));
-			return list;
 		}
 
 		static bool Overlap(Vector3 min, Vector3 max, BoxCollider b) {
