@@ -110,8 +110,8 @@ namespace UnityEngine {
 			comps.Add(c);
 		}
 		public T GetComponent<T>() {
-			T[] all = GetComponents<T>();
-			return all.Length > 0 ? all[0] : default(T);
+			foreach (Component c in comps) if (c is T && !c.destroyed) return (T)(object)c;
+			return default(T);
 		}
 
 		public T[] GetComponents<T>() {
