@@ -71,7 +71,6 @@ public class CamCar : MonoBehaviour {
 			cam.z -= vsp*20.0f;
 			transform.rotation = Quaternion.Euler(cam);
 		}
-		lastzadcam = zadcam;
 	}
 	void Update ()
 	{
@@ -94,5 +93,6 @@ public class CamCar : MonoBehaviour {
 			transform.rotation = target.rotation;
 		}
 		
+		lastzadcam = zadcam;
 	}
 }

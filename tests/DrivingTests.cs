@@ -187,6 +187,10 @@ public class DrivingTests {
 		Assert.Equal(car.transform.FindChild("camcar6").position, cam.position);
 		Play.Do("key C", "frames 1");
 		Assert.Equal(0, Play.Get<CamCar>("camera").zadcam);
+		// a view set after CamCar's Update is taken up in the next one, though FixedUpdate comes first
+		Play.Get<CamCar>("camera").zadcam = 5;
+		Play.Do("frames 1");
+		Assert.Equal(car.transform.FindChild("camcar5").position, cam.position);
 	}
 
 	[Fact]
