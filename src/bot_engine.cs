@@ -39,6 +39,7 @@ public class bot_engine : MonoBehaviour {
 		sp = SKRrealspeed.spe;
 		
 		
+		mottorq = 0.0f;
 		brktorq = 0.0f;
 		if (Ver > 0.0f)
 		{ if (sp >= 0)

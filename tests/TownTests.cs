@@ -64,10 +64,12 @@ public class TownTests {
 	public void TrafficCars_BrakeWithTheirBrakeLightWhenTheirSensorsSeeACarAhead() {
 		GameObject car = Play.Town();
 		Transform bot = Bots()[0].transform;
+		Play.Do("frames 50");
 		car.transform.position = bot.position + bot.forward * 7;
 		Play.Do("frames 1");
 		Assert.True(bot.GetComponent<bot_AI>().stop);
 		Assert.Equal(100, bot.GetComponent<bot_engine>().brktorq);
+		Assert.Equal(0, bot.FindChild("botwheelRL").GetComponent<WheelCollider>().motorTorque);
 		Assert.True(bot.FindChild("stop").gameObject.activeSelf);
 	}
 
