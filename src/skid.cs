@@ -330,8 +330,9 @@ public class skid : MonoBehaviour {
 		obj.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
 		obj.GetComponent<Renderer>().useLightProbes = false;
 		
-		// Each mark removes itself after five seconds, so marks do not pile up for the whole
-		// session.
+		// Each mark removes itself and its mesh after five seconds, so marks do not pile up for
+		// the whole session.
 		Destroy(obj, 5.0f);
+		Destroy(m, 5.0f);
 	}
 }

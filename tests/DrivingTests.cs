@@ -157,9 +157,10 @@ public class DrivingTests {
 		Assert.False(Of<skid>(car, "wheelFL").skidwh);
 		Assert.True(rear.sound.activeSelf);
 		Assert.True(rear.particle3.GetComponent<ParticleSystem>().emissionRate > 0);
-		Assert.Contains(Host.Objects(), o => o.name == "Mark");
+		Mesh mesh = Host.Objects().First(o => o.name == "Mark").GetComponent<MeshFilter>().mesh;
 		Play.Do("frames 251");
 		Assert.DoesNotContain(Host.Objects(), o => o.name == "Mark");
+		Assert.True(mesh == null);
 	}
 
 	[Fact]
