@@ -144,7 +144,8 @@ public class wheels : MonoBehaviour {
 			RaycastHit Result;
 			// The ray reaches radius plus suspension travel, and on a miss materialInd keeps its
 			// last value. Objects with Terr report their own index; other hits use the renderer's
-			// material name, where the two grass materials give 0 and everything else 3.
+			// material name, where the two grass materials give 0 and everything else, a collider
+			// without a renderer too, 3.
 			if (Physics.Raycast (ray, out Result,wheelcol.radius + wheelcol.suspensionDistance)) {
 				Debug.DrawLine(transform.position, Result.point, Color.white);
 				GetGround = true;
@@ -152,7 +153,8 @@ public class wheels : MonoBehaviour {
 				if (components != null) {
 					materialInd = components.GetMaterialIndex(Result.point);
 				} else {
-					materialName = Result.collider.GetComponent<Renderer>().material.name;
+					Renderer rend = Result.collider.GetComponent<Renderer>();
+					materialName = rend != null ? rend.material.name : "";
 					materialInd = 3;
 					if (materialName == "city01Grass (Instance)") {
 						materialInd = 0;

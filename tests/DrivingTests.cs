@@ -146,6 +146,14 @@ public class DrivingTests {
 		Play.Do("frames 1");
 		Assert.Equal(0, wheel.materialInd);
 		Assert.Equal("city01Grass (Instance)", wheel.materialName);
+		// a collider with neither Terr nor a renderer counts as everything else
+		GameObject bare = new GameObject("bare");
+		bare.AddComponent<BoxCollider>().size = new Vector3(4, 0.1f, 4);
+		bare.transform.position = new Vector3(-20, -0.05f, 45);
+		car.transform.position = new Vector3(-20, 0, 45);
+		Play.Do("frames 1");
+		Assert.Equal(3, wheel.materialInd);
+		Assert.Equal(0.2f, wheel.wheelcol.wheelDampingRate, 3);
 	}
 
 	[Fact]
