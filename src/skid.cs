@@ -114,6 +114,11 @@ public class skid : MonoBehaviour {
 					if (SKRwheels.privod) {
 						SKRengine.privwhskid = true;
 					}
+				} else {
+					skidwh = false;
+					if (SKRwheels.privod) {
+						SKRengine.privwhskid = false;
+					}
 				}
 			} else {
 				skidwh = true;
