@@ -59,7 +59,7 @@ public class CarColor : MonoBehaviour {
 				for (int ik = 0; ik < Input.touchCount; ik++)
 				{Vector3 fingerPos = (Vector3)touches[ik].position;
 					fingerPos.y = Screen.height - fingerPos.y;
-					if (_text.Contains(fingerPos) == true && touches[0].phase != TouchPhase.Ended)
+					if (_text.Contains(fingerPos) == true && touches[ik].phase != TouchPhase.Ended)
 					{	x = Mathf.RoundToInt((fingerPos.x - _text.x)/(_text.width/textur.width));
 						y = textur.height - Mathf.RoundToInt((fingerPos.y - _text.y)/(_text.height/textur.height));
 						
@@ -191,8 +191,8 @@ public class CarColor : MonoBehaviour {
 		StreamReader sr = new StreamReader(Application.persistentDataPath + "/save.n4e");
 		
 		
-		
-		
+		// closed even when a line does not parse
+		try {
 		int i,j;
 		for (i = 0; i < spawn.numbcar;i++)
 		{for (j = 0; j < 6; j++)
@@ -205,7 +205,8 @@ public class CarColor : MonoBehaviour {
 		str2 = System.Convert.ToSingle(sr.ReadLine());
 		str3 = System.Convert.ToSingle(sr.ReadLine());
 		col2.r = str1;col2.g = str2;col2.b = str3;
-		sr.Close();
+		} finally {
+		sr.Close();}
 	}
 	
 	private void Write()
@@ -214,6 +215,7 @@ public class CarColor : MonoBehaviour {
 		float[] s1 = new float[consts.KolvoCar]; float[] s2 = new float[consts.KolvoCar]; float[] s3 = new float[consts.KolvoCar];
 		float[] s4 = new float[consts.KolvoCar]; float[] s5 = new float[consts.KolvoCar]; float[] s6 = new float[consts.KolvoCar];
 		int i;
+		try {
 		for (i = 0; i < consts.KolvoCar; i++)
 		{
 			s1[i] = System.Convert.ToSingle(sr.ReadLine());
@@ -223,8 +225,8 @@ public class CarColor : MonoBehaviour {
 			s5[i] = System.Convert.ToSingle(sr.ReadLine());
 			s6[i] = System.Convert.ToSingle(sr.ReadLine());
 		}
-		
-		sr.Close();
+		} finally {
+		sr.Close();}
 		
 		StreamWriter sw = new StreamWriter(Application.persistentDataPath + "/save.n4e");
 		s1[spawn.numbcar] = col1.r; s2[spawn.numbcar] = col1.g; s3[spawn.numbcar] = col1.b;
