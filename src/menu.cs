@@ -12,6 +12,10 @@ public class menu : MonoBehaviour {
     }
 
     void Update(){
+        // counted here, as OnGUI runs more than once a frame
+        if (load) {
+            time -= Time.deltaTime;
+        }
     }
 
     void OnGUI(){
@@ -48,7 +52,6 @@ public class menu : MonoBehaviour {
 
         if (load) {
             if (time > 0) {
-                time -= Time.deltaTime;
                 GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "WAIT...");
 
                 if (admob.Admob.Instance().isInterstitialReady()) {

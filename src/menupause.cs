@@ -30,6 +30,9 @@ public class menupause : MonoBehaviour {
 		}
 	
 	}
+	if(load == true){
+	time-=Time.deltaTime;
+	}
 	}
 	
 	void OnGUI(){
@@ -87,7 +90,6 @@ public class menupause : MonoBehaviour {
 }
 	if(load == true){
 	if(time>0){
-	time-=Time.deltaTime;
 	GUI.Box(new Rect (0,0,Screen.width,Screen.height),"WAIT...");
 	if(admob.Admob.Instance().isInterstitialReady()){
 	admob.Admob.Instance().showInterstitial();
