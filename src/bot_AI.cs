@@ -86,7 +86,7 @@ public class bot_AI : MonoBehaviour {
 		{Vertic = 0.3f;}
 		if (SKRrealspeed.spe >= maxSpeed*1.2f)
 		{Vertic = -1.0f;}
-		if (SKRrealspeed.spe >= maxSpeed && SKRrealspeed.spe <= maxSpeed*1.1f)
+		if (SKRrealspeed.spe >= maxSpeed && SKRrealspeed.spe < maxSpeed*1.2f)
 		{Vertic = 0.0f;}
 		
 		Sensors();
