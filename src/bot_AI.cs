@@ -82,6 +82,8 @@ public class bot_AI : MonoBehaviour {
 		
 		stop = false;
 		Vertic = 0.6f;
+		if (SKRrealspeed.spe >= maxSpeed)
+		{Vertic = 0.3f;}
 		if (SKRrealspeed.spe >= maxSpeed*1.2f)
 		{Vertic = -1.0f;}
 		if (SKRrealspeed.spe >= maxSpeed && SKRrealspeed.spe < maxSpeed*1.2f)
