@@ -105,12 +105,26 @@ public class skid : MonoBehaviour {
 		currentFrictionValue = Mathf.Abs(hit0.forwardSlip);
 		currentSidewaysValue = Mathf.Abs(hit0.sidewaysSlip);
 		//======================
-		// On surface 3 a slipping wheel only counts as skidding above 2 km/h, so wheel spin
-		// from standstill gives no smoke or marks there; other surfaces skid at any speed.
-		if (((skidAtF <= currentFrictionValue) || (skidAtS <= currentSidewaysValue)) && ((matInd != 3) || (realsp > 2))) {
-			skidwh = true;
-			if (SKRwheels.privod) {
-				SKRengine.privwhskid = true;
+		if ((skidAtF <= currentFrictionValue) || (skidAtS <= currentSidewaysValue)) {
+			// On surface 3 a slipping wheel only counts as skidding above 2 km/h, so wheel spin
+			// from standstill gives no smoke or marks there; other surfaces skid at any speed.
+			if (matInd == 3) {
+				if (realsp > 2) {
+					skidwh = true;
+					if (SKRwheels.privod) {
+						SKRengine.privwhskid = true;
+					}
+				} else {
+					skidwh = false;
+					if (SKRwheels.privod) {
+						SKRengine.privwhskid = false;
+					}
+				}
+			} else {
+				skidwh = true;
+				if (SKRwheels.privod) {
+					SKRengine.privwhskid = true;
+				}
 			}
 		} else {
 			skidwh = false;
