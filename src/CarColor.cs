@@ -57,7 +57,7 @@ public class CarColor : MonoBehaviour {
 		{if (ind != 0)
 			{Touch[] touches = Input.touches;
 				for (int ik = 0; ik < Input.touchCount; ik++)
-				{Vector3 fingerPos = (Vector3)touches[ik].position;
+				{Vector3 fingerPos = touches[ik].position;
 					fingerPos.y = Screen.height - fingerPos.y;
 					if (_text.Contains(fingerPos) == true && touches[ik].phase != TouchPhase.Ended)
 					{	x = Mathf.RoundToInt((fingerPos.x - _text.x)/(_text.width/textur.width));
@@ -87,7 +87,7 @@ public class CarColor : MonoBehaviour {
 	void OnGUI () {
 		
 		
-		if (UnityEngine.Application.loadedLevel == 1)
+		if (Application.loadedLevel == 1)
 		{GUI.skin = customSkin;
 			
 			if (Screen.width != wight) 

@@ -121,7 +121,7 @@ public class control : MonoBehaviour {
 		// flipped before testing.
 		Touch[] touchArr = Input.touches;
 		for (int i = 0; i<Input.touchCount; i++) {
-			Vector3 fingerpos = (Vector3) touchArr[i].position;
+			Vector3 fingerpos = touchArr[i].position;
 			fingerpos.y=Screen.height - fingerpos.y;
 			if (menuoptions.rulen == 0) {
 				// Holds add up across fingers. W and S pressed together cancel to 0, and the sum

@@ -39,7 +39,7 @@ public class controlGar : MonoBehaviour {
 			Touch[] touchArr = Input.touches;
 			// Touch y is flipped to GUI coordinates. A press toggles only on its Began frame.
 			for (int i = 0; i<Input.touchCount; i++) {
-				Vector3 fingerpos = (Vector3) touchArr[i].position;
+				Vector3 fingerpos = touchArr[i].position;
 				fingerpos.y=Screen.height - fingerpos.y;
 				if (_svet.Contains (fingerpos) && touchArr[i].phase == TouchPhase.Began) {
 					svet = !svet;

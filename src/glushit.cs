@@ -20,7 +20,7 @@ public class glushit : MonoBehaviour {
 
         SKRparticlesystem.startSize = 0.5f * gl;
         SKRparticlesystem.startSpeed = 0.3f * gl;
-        float e = (float)SKRrealspeed.spe / 30f;
+        float e = SKRrealspeed.spe / 30f;
         e = 1f - e;
         b = SKRparticlesystem.startColor;
         b.a = e;
