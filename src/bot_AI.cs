@@ -126,8 +126,6 @@ public class bot_AI : MonoBehaviour {
 	
 	void Sensors()
 	{	Vector3 sensorStartPos;
-		Vector3 frontSensorPosition = Quaternion.AngleAxis(frontSensorAngle,transform.up)*transform.forward;
-		Vector3 frontSensorPositionRi = Quaternion.AngleAxis(-frontSensorAngle,transform.up)*transform.forward;
 		flag = 0;
 		avoidSenstivity = 0.0f;
 		//Фронтальный сенсоры

@@ -31,8 +31,7 @@ public class bot_spawn : MonoBehaviour {
 		
 		for (int i = 0;i < numb; i++)
 		{	GameObject t = spawnPoints[i];
-			  GameObject Bot0 = Instantiate (Bot, t.transform.position, t.transform.rotation) as GameObject;
-												Bots[i] = Bot0;}
+			Bots[i] = Instantiate (Bot, t.transform.position, t.transform.rotation) as GameObject;}
 		
 	}
 	

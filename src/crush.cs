@@ -10,12 +10,11 @@ public class crush : MonoBehaviour {
 	public AudioClip crash;
 	public float sila;
 	void OnCollisionEnter(Collision collision){
-		int i = 0;
 		foreach(ContactPoint contact in collision.contacts) {
 			// Strength is the relative velocity's component along each contact normal. Every
 			// contact above 0.1 plays the clip and spawns one particle at the first contact point,
 			// and the particle is destroyed after 1 second.
-			sila = Vector3.Project(collision.relativeVelocity, collision.contacts[i].normal).magnitude;
+			sila = Vector3.Project(collision.relativeVelocity, contact.normal).magnitude;
 			if (sila>0.1f) {
 				GetComponent<AudioSource>().PlayOneShot(crash,1);
 				ContactPoint contact1 = collision.contacts[0];
@@ -24,7 +23,6 @@ public class crush : MonoBehaviour {
 				GameObject Part = Instantiate(PartPrefab, position, rotation) as GameObject;
 				Destroy(Part, 1);
 			}
-			i++;
 		}
 	
 	}

@@ -6,7 +6,7 @@ public class remake : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	for (GameObject sope = GameObject.FindGameObjectWithTag("stolb"); sope != null; sope = GameObject.FindGameObjectWithTag("stolb")){
-	GameObject child = Instantiate(a, sope.transform.position, sope.transform.rotation) as GameObject;
+	Instantiate(a, sope.transform.position, sope.transform.rotation);
 	sope.tag = "AI";
 	DestroyImmediate(sope.gameObject);
 	}

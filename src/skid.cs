@@ -271,7 +271,7 @@ public class skid : MonoBehaviour {
 
 		GameObject obj = new GameObject("Mark");
 		MeshFilter filter = obj.AddComponent<MeshFilter>();
-		MeshRenderer renderer1 = obj.AddComponent<MeshRenderer>();
+		obj.AddComponent<MeshRenderer>();
 		Mesh m = new Mesh();
 		Vector3[] vertices = new Vector3[4];
 		
