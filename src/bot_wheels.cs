@@ -24,7 +24,7 @@ public class bot_wheels : MonoBehaviour {
 	private bot_engine SKRengine;
 	
 	// Update is called once per frame
-	void Update () {{
+	void Update () {
 			if (privod)
 			{wheelcol.motorTorque = SKRengine.mottorq;}
 			if (tormoz)
@@ -84,6 +84,5 @@ public class bot_wheels : MonoBehaviour {
 			{lp.y = wheelStartPos.y;}
 			
 			wheeltrans.localPosition = lp;
-		}
 	}
 }

@@ -30,9 +30,9 @@ public class menu : MonoBehaviour {
 
         GUI.skin = customSkin;
         if (menuoptions.ind == 0 && !loadskr.loading) {
-            GUI.Box(new Rect((0), (0), (1.5f * size), (0.25f * size)), (languages.textstr[28]));
+            GUI.Box(new Rect(0, 0, 1.5f * size, 0.25f * size), languages.textstr[28]);
 
-            if (GUI.Button(new Rect((0), (1 * 0.25f * size), (1 * 0.75f * size), (3 * 0.25f * size)), languages.textstr[33])) {
+            if (GUI.Button(new Rect(0, 0.25f * size, 0.75f * size, 0.75f * size), languages.textstr[33])) {
                 if (timeAd.timeAdmob < 0) {
                     load = true;
                     nextload = 2;
@@ -40,7 +40,7 @@ public class menu : MonoBehaviour {
                     loadskr.level = 2;
 
             }
-            if (GUI.Button(new Rect((0.75f * size), (1 * 0.25f * size), (1 * 0.75f * size), (3 * 0.25f * size)), languages.textstr[34])) {
+            if (GUI.Button(new Rect(0.75f * size, 0.25f * size, 0.75f * size, 0.75f * size), languages.textstr[34])) {
                 if (timeAd.timeAdmob < 0) {
                     load = true;
                     nextload = 3;

@@ -217,7 +217,7 @@ public class menuoptions : MonoBehaviour {
 	}
 	}
 	
-	if(GUI.Button(new Rect((Screen.width-4*size)/2,(Screen.height-(-2*size))/2,2*size,0.5f*size),languages.textstr[14])){
+	if(GUI.Button(new Rect((Screen.width-4*size)/2,(Screen.height+2*size)/2,2*size,0.5f*size),languages.textstr[14])){
 	StreamWriter sw = new StreamWriter(Application.persistentDataPath+"/option.solvaro");
 	sw.WriteLine(quallvl);
 	sw.WriteLine(reflect);
@@ -231,7 +231,7 @@ public class menuoptions : MonoBehaviour {
 	ind = 1;
 	}
 	
-	if(GUI.Button(new Rect(Screen.width/2,(Screen.height-(-2*size))/2,2*size,0.5f*size),languages.textstr[15])){
+	if(GUI.Button(new Rect(Screen.width/2,(Screen.height+2*size)/2,2*size,0.5f*size),languages.textstr[15])){
 	StreamReader sr = new StreamReader(Application.persistentDataPath+"/option.solvaro");
 	quallvl = Convert.ToInt16(sr.ReadLine());
 	reflect = Convert.ToInt16(sr.ReadLine());
@@ -262,7 +262,7 @@ public class menuoptions : MonoBehaviour {
 	rulen=0;
 	}
 	}
-	if(GUI.Button(new Rect((Screen.width-4*size)/2,(Screen.height-(-2*size))/2,2*size,0.5f*size),languages.textstr[14])){
+	if(GUI.Button(new Rect((Screen.width-4*size)/2,(Screen.height+2*size)/2,2*size,0.5f*size),languages.textstr[14])){
 	StreamWriter sw = new StreamWriter(Application.persistentDataPath+"/option.solvaro");
 	sw.WriteLine(quallvl);
 	sw.WriteLine(reflect);
@@ -276,7 +276,7 @@ public class menuoptions : MonoBehaviour {
 	ind = 1;
 	}
 	
-	if(GUI.Button(new Rect(Screen.width/2,(Screen.height-(-2*size))/2,2*size,0.5f*size),languages.textstr[15])){
+	if(GUI.Button(new Rect(Screen.width/2,(Screen.height+2*size)/2,2*size,0.5f*size),languages.textstr[15])){
 	StreamReader sr = new StreamReader(Application.persistentDataPath+"/option.solvaro");
 	quallvl = Convert.ToInt16(sr.ReadLine());
 	reflect = Convert.ToInt16(sr.ReadLine());

@@ -34,8 +34,7 @@ public class spawn : MonoBehaviour {
 	void Update () {
 		// lastnumbcar starts at -1, so a car always spawns on the first frame; numbcar must be a
 		// valid index into car.
-		if (lastnumbcar == numbcar) {
-		} else {
+		if (lastnumbcar != numbcar) {
 			Destroy(lastcar);
 			clone = Instantiate(car[numbcar], spawnpoint.transform.position, spawnpoint.transform.rotation) as GameObject;
 			if (Application.loadedLevel == 2 || Application.loadedLevel == 3) {
