@@ -16,12 +16,12 @@ public class CarColor : MonoBehaviour {
 			line = sr.ReadLine();
 			while (line != null)
 			{line = sr.ReadLine();
-				ij +=1;}
+				lines +=1;}
 			sr.Close();
 			
 		
 		}
-		if ((File.Exists(Application.persistentDataPath + "/save.n4e")==false) || ij != consts.KolvoCar*6)
+		if ((File.Exists(Application.persistentDataPath + "/save.n4e")==false) || lines != consts.KolvoCar*6)
 		{
 			FileStream sr = File.Create(Application.persistentDataPath + "/save.n4e");
 			sr.Close();
@@ -49,7 +49,7 @@ public class CarColor : MonoBehaviour {
 	
 	public float a1,a2,a3,a4,a5,a6;
 	
-	private int ij;
+	private int lines;
 	
 	// Update is called once per frame
 	void Update () {

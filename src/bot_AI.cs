@@ -65,12 +65,12 @@ public class bot_AI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3 rar = transform.InverseTransformPoint(target.position.x,transform.position.y,target.position.z);
+		Vector3 relTarget = transform.InverseTransformPoint(target.position.x,transform.position.y,target.position.z);
 		
 		if (flag == 0)
-		{Horizon = rar.x/(rar.magnitude)*2;}
+		{Horizon = relTarget.x/(relTarget.magnitude)*2;}
 		
-		if (rar.magnitude <= distFromPoint)
+		if (relTarget.magnitude <= distFromPoint)
 		{	pointNext Pnt = target.GetComponent<pointNext>();
 			int rnd = Random.Range(0,Pnt.NextPoint.Length);
 			target = Pnt.NextPoint[rnd];

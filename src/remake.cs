@@ -5,10 +5,10 @@ public class remake : MonoBehaviour {
 	public GameObject a;
 	// Use this for initialization
 	void Start () {
-	for (GameObject sope = GameObject.FindGameObjectWithTag("stolb"); sope != null; sope = GameObject.FindGameObjectWithTag("stolb")){
-	Instantiate(a, sope.transform.position, sope.transform.rotation);
-	sope.tag = "AI";
-	DestroyImmediate(sope.gameObject);
+	for (GameObject stolb = GameObject.FindGameObjectWithTag("stolb"); stolb != null; stolb = GameObject.FindGameObjectWithTag("stolb")){
+	Instantiate(a, stolb.transform.position, stolb.transform.rotation);
+	stolb.tag = "AI";
+	DestroyImmediate(stolb.gameObject);
 	}
 	}
 	

@@ -149,9 +149,9 @@ public class wheels : MonoBehaviour {
 			if (Physics.Raycast (ray, out Result,wheelcol.radius + wheelcol.suspensionDistance)) {
 				Debug.DrawLine(transform.position, Result.point, Color.white);
 				GetGround = true;
-				Terr components = Result.transform.GetComponent<Terr>();
-				if (components != null) {
-					materialInd = components.GetMaterialIndex(Result.point);
+				Terr terr = Result.transform.GetComponent<Terr>();
+				if (terr != null) {
+					materialInd = terr.GetMaterialIndex(Result.point);
 				} else {
 					Renderer rend = Result.collider.GetComponent<Renderer>();
 					materialName = rend != null ? rend.material.name : "";
