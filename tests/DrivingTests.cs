@@ -16,7 +16,7 @@ public class DrivingTests {
 		Assert.Equal(0.5291075f, Of<MeshRenderer>(car, "body1").sharedMaterials[0].color.g, 5);
 		Assert.Same(car.transform, Play.Get<CamCar>("camera").car);
 		Play.Do("key W 100");
-		Assert.Equal(car.transform.position.z - 6.4f, Play.Obj("camera").transform.position.z, 0.5f);
+		Assert.Equal(car.transform.position.z - Play.Get<CamCar>("camera").distance, Play.Obj("camera").transform.position.z, 0.5f);
 	}
 
 	[Fact]
@@ -65,9 +65,9 @@ public class DrivingTests {
 	public void Driving_SteeringNarrowsWithSpeedAndSpaceHoldsTheRearWheels() {
 		engine e = Play.Town(Play.NoTraffic).GetComponent<engine>();
 		Play.Do("key D 2");
-		Assert.Equal(45, e.maxstr);
+		Assert.Equal(e.str, e.maxstr);
 		Play.Do("key W 500", "key D+W 1");
-		Assert.Equal(0.33f * 45, e.maxstr, 3);
+		Assert.Equal(0.33f * e.str, e.maxstr, 3);
 		Play.Do("key Space");
 		Assert.Equal(e.spbrk, Of<WheelCollider>(e.gameObject, "wheelRL").brakeTorque);
 		Assert.Equal(0, Of<WheelCollider>(e.gameObject, "wheelFL").brakeTorque);
@@ -187,11 +187,11 @@ public class DrivingTests {
 		Play.Do("key W 100");
 		Transform cam = Play.Obj("camera").transform;
 		Assert.True(cam.position.z < car.transform.position.z);
-		Assert.True(Play.Get<Camera>("camera").fieldOfView > 60);
+		Assert.True(Play.Get<Camera>("camera").fieldOfView > Play.Get<CamCar>("camera").DefaultFOV);
 		Play.Do("key C", "key C", "key C", "touch 80 100", "frames 1");
 		Assert.Equal(4, Play.Get<CamCar>("camera").zadcam);
 		Assert.Equal(car.transform.FindChild("camcar4").position, cam.position);
-		Assert.Equal(60, Play.Get<Camera>("camera").fieldOfView);
+		Assert.Equal(Play.Get<CamCar>("camera").DefaultFOV, Play.Get<Camera>("camera").fieldOfView);
 		Play.Do("key C", "key C", "frames 1");
 		Assert.Equal(car.transform.FindChild("camcar6").position, cam.position);
 		Play.Do("key C", "frames 1");

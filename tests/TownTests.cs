@@ -18,7 +18,7 @@ public class TownTests {
 
 	[Fact]
 	public void Traffic_NoneWhenSetToNo() {
-		Play.Town("3 2 0 0 1 0 0");
+		Play.Town(Play.NoTraffic);
 		Assert.Empty(Bots());
 		Assert.Null(Play.Obj("bot(Clone)"));
 	}
@@ -68,7 +68,7 @@ public class TownTests {
 		car.transform.position = bot.position + bot.forward * 7;
 		Play.Do("frames 1");
 		Assert.True(bot.GetComponent<bot_AI>().stop);
-		Assert.Equal(100, bot.GetComponent<bot_engine>().brktorq);
+		Assert.Equal(bot.GetComponent<bot_engine>().brk, bot.GetComponent<bot_engine>().brktorq);
 		Assert.Equal(0, bot.FindChild("botwheelRL").GetComponent<WheelCollider>().motorTorque);
 		Assert.True(bot.FindChild("stop").gameObject.activeSelf);
 	}
@@ -77,15 +77,16 @@ public class TownTests {
 	public void SpeedZones_ACarEnteringSlowsToInspeedAndLeavingGetsOutspeed() {
 		Play.Town();
 		bot_AI bot = Bots()[0].GetComponent<bot_AI>();
+		bot_SpeedSektor zone = Play.Get<bot_SpeedSektor>("speedzone");
 		foreach (GameObject other in Bots().Skip(1)) other.transform.position += Vector3.up * 50;
 		bot.transform.position = new Vector3(40, 0, 44);
 		bot.transform.rotation = Quaternion.Euler(0, 180, 0);
 		bot.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		bot.target = GameObject.FindGameObjectsWithTag("Point").First(p => p.transform.position.x > 39.9f).transform;
 		for (int i = 0; i < 100 && bot.maxSpeed == 60; i++) Play.Do("frames 5");
-		Assert.Equal(10, bot.maxSpeed);
-		for (int i = 0; i < 200 && bot.maxSpeed == 10; i++) Play.Do("frames 5");
-		Assert.Equal(20, bot.maxSpeed);
+		Assert.Equal(zone.inspeed, bot.maxSpeed);
+		for (int i = 0; i < 200 && bot.maxSpeed == zone.inspeed; i++) Play.Do("frames 5");
+		Assert.Equal(zone.outspeed, bot.maxSpeed);
 		Assert.True(bot.transform.position.z < 24);
 	}
 
